@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class nuclear_cube_item : MonoBehaviour
@@ -23,7 +24,7 @@ public class nuclear_cube_item : MonoBehaviour
 	{
 		mat_virtual_cube = (((Material)Resources.Load("mat_virtual_cube")) as Material);
 		mat_highlight_cube = (((Material)Resources.Load("mat_virtual_layer")) as Material);
-		mainScript = ((Camera.main.GetComponent("Main")) as NuclideGame);
+		mainScript = ((Camera.main.GetComponent("NuclideGame")) as NuclideGame);
 	}
 
 	public virtual void Update()

@@ -1,6 +1,8 @@
 using UnityEngine;
 public partial class Scaler : MonoBehaviour
 {
+	RectTransform thisRect;
+
 	void Start()
 	{
 		thisRect = GetComponent<RectTransform>();
