@@ -181,6 +181,8 @@ public class NuclideGame : MonoBehaviour {
         // Unity does not unload it with the scene.
         lineMaterial.hideFlags = HideFlags.HideAndDontSave;
         lineMaterial.shader.hideFlags = HideFlags.HideAndDontSave;
+        myArrayData();
+        myElementData();
     }
 
 	public IEnumerator DropDownButtonIsPushed()
@@ -387,7 +389,8 @@ public class NuclideGame : MonoBehaviour {
 				width= int.Parse(temp8[1]);
 				height= int.Parse(temp8[2]);
 				
-				// Load game or start new game
+				// Load game or start new game; the mode of an earlier game is cleared first
+				loadGameMode = newGameMode = false;
 				if(newgame == 0)
 				{	
 					loadGameMode = true;

@@ -87,7 +87,7 @@ public class nuclear_cube : MonoBehaviour
 	{
 	icondistance = (int)(0.1f * Screen.height);
 
-		mainScript=Camera.mainCamera.GetComponent("Main") as NuclideGame;
+		mainScript=Camera.mainCamera.GetComponent("NuclideGame") as NuclideGame;
 		homeButton=GameObject.Find("Home").GetComponent("Button") as Button;
 		addListenerToButton(homeButton,"Menu");
 		saveButton=GameObject.Find("Save").GetComponent("Button") as Button;
@@ -417,7 +417,7 @@ public virtual void addListenerToButton(Button button,string name)
 			
 				foreach (Transform button_child in canvas_buttons.transform)
 			{
-				button_child.gameObject.active = true;
+				button_child.gameObject.active = false;
 			}
 				// Back in the whole-nucleus view, the empty brush is reselected, so a pending
 				// particle choice never carries over into the next layer that is opened.
@@ -823,7 +823,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			Destroy(GameObject.Find("nuclear_cube"));
 			NuclideGame.sceneState=8;
 			NuclideGame.cur_layer=-1;
-			NuclideGame mainCameraScript = Camera.main.GetComponent("Main") as NuclideGame;
+			NuclideGame mainCameraScript = Camera.main.GetComponent("NuclideGame") as NuclideGame;
 
 			string newDetected = mainScript.cubeDataString();
 			
