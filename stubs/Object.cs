@@ -32,14 +32,14 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = (GameObject)original;
 			GameObject copy = GameObject.Copy(source, null);
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = source.transform.position;
 			copy.transform.eulerAngles = source.transform.eulerAngles;
 			foreach (MonoBehaviour script in copy.GetComponentsInChildren<MonoBehaviour>())
 				MonoBehaviour.Send(script, "Awake");
-			return original is GameObject ? copy : copy.GetComponent(original.GetType());
+			return copy;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Component
@@ -170,7 +170,7 @@ namespace UnityEngine
 			return component;
 		}
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
+		internal Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public Component GetComponent(string className) { return components.FirstOrDefault(c => c.GetType().Name == className); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
