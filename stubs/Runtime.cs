@@ -26,7 +26,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, pointer events, Update, OnPostRender, OnGUI, coroutines, destroys.</summary>
 		public static void RunFrame()
 		{
-			List<MonoBehaviour> scripts = GameObject.all.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			List<MonoBehaviour> scripts = GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 			foreach (MonoBehaviour script in scripts)
 				if (!script.started && script.live)
 				{

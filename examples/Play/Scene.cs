@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 public static class Scene
 {
-	/// <summary>Builds the scene and returns the game's main script, woken on the main camera.</summary>
-	public static NuclideGame Build()
+	/// <summary>Builds the scene; the game's main script wakes on the main camera.</summary>
+	public static void Build()
 	{
 		GameObject cameraObject = new GameObject("Main Camera", typeof(Camera), typeof(AudioSource));
 		cameraObject.tag = "MainCamera";
@@ -58,7 +58,6 @@ public static class Scene
 			template.transform.position = new Vector3(0, -1000, 0);
 		}
 		new GameObject("License", typeof(License));
-		return game;
 	}
 
 	static GameObject AddButton(GameObject parent, string name, Action onClick)
