@@ -203,7 +203,7 @@ public virtual void addListenerToButton(Button button,string name)
 		transform.position = position;
 	// Snaps a small leftover yaw to exactly zero, so the exact-zero tests that gate split and
 	// merge can pass.
-	if (transform.eulerAngles.y<1 && transform.eulerAngles.y>-1)
+	if (transform.eulerAngles.y<1 || transform.eulerAngles.y>359)
 		transform.eulerAngles=new Vector3(0,0,0);
 
 		// rotate_speed turns the cube 2 degrees per frame while cur_angle climbs by 2, so one
