@@ -76,13 +76,12 @@ public class JobTests
 	[Fact]
 	public void ABrushAndAClickPlaceAParticleAndEmptyClearsIt()
 	{
-		new Session().Do("button NewGame", "button element_2", "frames 1", "click layer_0/vcube_3_3", "button proton-", "click layer_0/vcube_1_2", "frames 1");
+		Session game = new Session().Do("button NewGame", "button element_2", "frames 1", "click layer_0/vcube_3_3", "button proton-", "click layer_0/vcube_1_2", "frames 1");
 		Assert.Equal("4", Cell(0, 1, 2).tag);
 		Assert.Equal("Current: Hydrogen", Text("C_Target"));
 		Assert.Equal("Proton: 1", Text("C_Proton"));
 		Assert.Equal("Spin: -1/2", Text("C_Spin"));
-		new Session().Do("button NewGame", "button element_2", "frames 1", "click layer_0/vcube_3_3", "button proton-", "click layer_0/vcube_1_2",
-			"button empty", "click layer_0/vcube_1_2", "frames 1");
+		game.Do("button empty", "click layer_0/vcube_1_2", "frames 1");
 		Assert.Equal("0", Cell(0, 1, 2).tag);
 		Assert.Equal("Proton: 0", Text("C_Proton"));
 		Assert.Equal("Spin: 0", Text("C_Spin"));
