@@ -1,5 +1,4 @@
-// Stands in for the Unity engine's UnityScript runtime: the dynamic Array and the enumerator helpers.
-using System.Collections;
+// Stands in for the Unity engine's UnityScript runtime: the dynamic Array.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -13,11 +12,5 @@ namespace UnityScript.Lang
 		public int Count { get { return items.Count; } }
 		public int length { get { return items.Count; } }
 		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
-	}
-
-	public class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object obj) { return ((IEnumerable)obj).GetEnumerator(); }
-		public static void Update(IEnumerator e, object newValue) {}
 	}
 }

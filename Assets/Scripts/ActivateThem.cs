@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
-using Boo.Lang;
 
 [Serializable]
 public class ActivateThem : MonoBehaviour
@@ -17,10 +15,10 @@ public class ActivateThem : MonoBehaviour
 		if (GameObject.Find("nuclear_cube") == null)
 		{
 			// Direct children only.
-			for (int _ = 0; _ < transform.childCount; _++)
+			for (int i = 0; i < transform.childCount; i++)
 			{
-				if(!transform.GetChild(_).gameObject.active)
-					transform.GetChild(_).gameObject.SetActive(true);
+				if(!transform.GetChild(i).gameObject.active)
+					transform.GetChild(i).gameObject.SetActive(true);
 			}
 		}
 	}

@@ -1,9 +1,5 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
@@ -22,15 +18,14 @@ public class nuclear_cube_item : MonoBehaviour
 
 	public virtual void Start()
 	{
-		mat_virtual_cube = (((Material)Resources.Load("mat_virtual_cube")) as Material);
-		mat_highlight_cube = (((Material)Resources.Load("mat_virtual_layer")) as Material);
-		mainScript = ((Camera.main.GetComponent("NuclideGame")) as NuclideGame);
+		mat_virtual_cube = Resources.Load("mat_virtual_cube") as Material;
+		mat_highlight_cube = Resources.Load("mat_virtual_layer") as Material;
+		mainScript = Camera.main.GetComponent("NuclideGame") as NuclideGame;
 	}
 
 	public virtual void Update()
 	{
-		bool flag = true;
-		if (mainScript.isPaused == flag)
+		if (mainScript.isPaused)
 		{
 			return;
 		}
@@ -38,22 +33,21 @@ public class nuclear_cube_item : MonoBehaviour
 		// apply to tag "0" cells.
 		if (0 > NuclideGame.cur_layer)
 		{
-			if (NuclideGame.hide_cell && "0" == base.tag)
+			if (NuclideGame.hide_cell && "0" == tag)
 			{
-				base.renderer.enabled = false;
+				renderer.enabled = false;
 			}
 			else
 			{
-				base.renderer.enabled = true;
+				renderer.enabled = true;
 			}
 		}
-		base.gameObject.layer = 9;
+		gameObject.layer = 9;
 	}
 
 	public virtual void OnGUI()
 	{
-		bool flag = true;
-		if (mainScript.isPaused == flag)
+		if (mainScript.isPaused)
 		{
 		}
 	}
@@ -64,48 +58,40 @@ public class nuclear_cube_item : MonoBehaviour
 	/// </summary>
 	public virtual int GetParentLayerNumber()
 	{
-		string name = base.transform.parent.name;
-		string[] array = name.Split('_');
-		name = array[1];
-		return int.Parse(name);
+		string[] array = transform.parent.name.Split('_');
+		return int.Parse(array[1]);
 	}
 
 	public virtual void OnMouseOver()
 	{
-		bool flag = true;
-		if (mainScript.isPaused == flag)
+		if (mainScript.isPaused)
 		{
 			return;
 		}
 		if (0 <= NuclideGame.cur_layer)
 		{
 			// Single-cell hover only applies while no cell is selected, and only to tag "0" cells.
-			if ((0 > NuclideGame.cur_item_h) && (0 > NuclideGame.cur_item_w) && "0" == base.tag)
+			if ((0 > NuclideGame.cur_item_h) && (0 > NuclideGame.cur_item_w) && "0" == tag)
 			{
-				base.renderer.material = mat_highlight_cube;
+				renderer.material = mat_highlight_cube;
 			}
 		}
 		else
 		{
-			int num = GetParentLayerNumber();
-			NuclideGame.cur_layer_hightlight = num;
-			GameObject gameObject = GameObject.Find(RuntimeServices.op_Addition("layer_", num));
-			if ((bool)gameObject)
+			int layerNumber = GetParentLayerNumber();
+			NuclideGame.cur_layer_hightlight = layerNumber;
+			GameObject layer = GameObject.Find("layer_" + layerNumber);
+			if (layer)
 			{
-				Transform transform;
-				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(gameObject.transform);
-				while (enumerator.MoveNext())
+				foreach (Transform cell in layer.transform)
 				{
-					transform = ((Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform)));
-					if ("0" == transform.tag)
+					if ("0" == cell.tag)
 					{
-						transform.gameObject.renderer.material = mat_highlight_cube;
-						UnityRuntimeServices.Update(enumerator, transform);
+						cell.gameObject.renderer.material = mat_highlight_cube;
 					}
 					else
 					{
-						transform.gameObject.renderer.material.color = Color.white;
-						UnityRuntimeServices.Update(enumerator, transform);
+						cell.gameObject.renderer.material.color = Color.white;
 					}
 				}
 			}
@@ -114,9 +100,8 @@ public class nuclear_cube_item : MonoBehaviour
 
 	public virtual void OnMouseDown()
 	{
-		bool flag = true;
 		// Clicks are ignored while paused and on any cell with a nonzero rotation on any axis.
-		if (mainScript.isPaused == flag || 0 != base.transform.eulerAngles.x || 0 != base.transform.eulerAngles.y || 0 != base.transform.eulerAngles.z)
+		if (mainScript.isPaused || 0 != transform.eulerAngles.x || 0 != transform.eulerAngles.y || 0 != transform.eulerAngles.z)
 		{
 			return;
 		}
@@ -142,7 +127,7 @@ public class nuclear_cube_item : MonoBehaviour
 			// 5.
 			if (NuclideGame.layer_count < 6)
 			{
-				Camera.main.orthographicSize = 1 * NuclideGame.layer_count;
+				Camera.main.orthographicSize = NuclideGame.layer_count;
 			}
 			else
 			{
@@ -152,25 +137,20 @@ public class nuclear_cube_item : MonoBehaviour
 			NuclideGame.hide_grid = false;
 			for (int i = 0; i < NuclideGame.layer_count; i++)
 			{
-				GameObject gameObject = GameObject.Find(RuntimeServices.op_Addition("layer_", i));
-				if ((bool)gameObject)
+				GameObject layer = GameObject.Find("layer_" + i);
+				if (layer)
 				{
 					if (i == NuclideGame.cur_layer)
 					{
-						Transform transform;
-						IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(gameObject.transform);
-						while (enumerator.MoveNext())
+						foreach (Transform cell in layer.transform)
 						{
-							transform = ((Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform)));
-							if ("0" == transform.tag)
+							if ("0" == cell.tag)
 							{
-								transform.gameObject.renderer.sharedMaterial = mat_virtual_cube;
-								UnityRuntimeServices.Update(enumerator, transform);
+								cell.gameObject.renderer.sharedMaterial = mat_virtual_cube;
 							}
 							else
 							{
-								transform.gameObject.renderer.material.color = Color.white;
-								UnityRuntimeServices.Update(enumerator, transform);
+								cell.gameObject.renderer.material.color = Color.white;
 							}
 						}
 					}
@@ -178,19 +158,15 @@ public class nuclear_cube_item : MonoBehaviour
 					{
 						if (i > NuclideGame.cur_layer)
 						{
-							Vector3 position = gameObject.transform.position;
+							Vector3 position = layer.transform.position;
 							// Layers above the picked one are moved far below the grid, and every
 							// unpicked layer has its cells' renderers turned off.
 							position.y = -100;
-							gameObject.transform.position = position;
+							layer.transform.position = position;
 						}
-						Transform transform2;
-						IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(gameObject.transform);
-						while (enumerator2.MoveNext())
+						foreach (Transform cell in layer.transform)
 						{
-							transform2 = ((Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform)));
-							transform2.gameObject.renderer.enabled = false;
-							UnityRuntimeServices.Update(enumerator2, transform2);
+							cell.gameObject.renderer.enabled = false;
 						}
 					}
 				}
@@ -204,13 +180,13 @@ public class nuclear_cube_item : MonoBehaviour
 		{
 			if ((0 > NuclideGame.cur_item_h) && (0 > NuclideGame.cur_item_w))
 			{
-				if ("0" == base.tag)
+				if ("0" == tag)
 				{
-					base.renderer.material = mat_virtual_cube;
+					renderer.material = mat_virtual_cube;
 				}
 				else
 				{
-					base.renderer.material.color = Color.white;
+					renderer.material.color = Color.white;
 				}
 			}
 		}
@@ -218,24 +194,19 @@ public class nuclear_cube_item : MonoBehaviour
 		{
 			// Unlike the other handlers, this runs even while paused, and it clears the layer
 			// highlight.
-			int num = GetParentLayerNumber();
-			GameObject gameObject = GameObject.Find(RuntimeServices.op_Addition("layer_", num));
-			if ((bool)gameObject)
+			int layerNumber = GetParentLayerNumber();
+			GameObject layer = GameObject.Find("layer_" + layerNumber);
+			if (layer)
 			{
-				Transform transform;
-				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(gameObject.transform);
-				while (enumerator.MoveNext())
+				foreach (Transform cell in layer.transform)
 				{
-					transform = ((Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform)));
-					if ("0" == transform.tag)
+					if ("0" == cell.tag)
 					{
-						transform.gameObject.renderer.sharedMaterial = mat_virtual_cube;
-						UnityRuntimeServices.Update(enumerator, transform);
+						cell.gameObject.renderer.sharedMaterial = mat_virtual_cube;
 					}
 					else
 					{
-						transform.gameObject.renderer.material.color = Color.white;
-						UnityRuntimeServices.Update(enumerator, transform);
+						cell.gameObject.renderer.material.color = Color.white;
 					}
 				}
 			}
