@@ -245,19 +245,18 @@ public class NuclideGame : MonoBehaviour {
 	}
 	public void Update () 
 	{
-		bool bu = true;
 		TimerConvert();
 		leftText.gameObject.SetActive(true);
-		if(isCounting == bu)
+		if(isCounting)
 			timer += Time.deltaTime;
-		if(isPaused == bu && isCounting == false)
+		if(isPaused && !isCounting)
 			return;
 
 		int timerRounded = (int)timer;
 		
 		// Only newGame sets isDone, so a loaded game leaves the timer text unchanged, and loadGame
 		// hides it.
-		if(isDone == bu)
+		if(isDone)
 			timerText.GetComponent<UnityEngine.UI.Text>().text = "Time: "+minutes+":"+seconds;
 		scoreText.GetComponent<UnityEngine.UI.Text>().text = "Score: " + nuclear_cube.score + "pts";
 		currentLayerText.GetComponent<UnityEngine.UI.Text>().text = "Current layer (bottom up): "+(cur_layer+1);
@@ -271,7 +270,7 @@ public class NuclideGame : MonoBehaviour {
 			isCounting = false;
 			getOutNow.gameObject.SetActive(!getOutNow.active);
 		}
-		if(isPaused == bu)
+		if(isPaused)
 			return;
 		
 		// With a layer selected, the camera looks straight down (90 degrees about x) from 40 units
@@ -322,8 +321,7 @@ public class NuclideGame : MonoBehaviour {
 			
 	public void OnGUI () 
 	{
-		bool x = true;
-		if(isPaused == x)
+		if(isPaused)
 			return;
 		// newGame and loadGame move sceneState to 1, so on success the file is read once per
 		// selection even though OnGUI runs several times per frame.

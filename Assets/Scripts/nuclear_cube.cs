@@ -185,9 +185,8 @@ public virtual void addListenerToButton(Button button,string name)
 	// Update is called once per frame
 	public virtual void Update ()
 	{
-		bool v=true;
 		// While paused, no rotation, key handling or placement happens.
-		if (mainScript.isPaused==v)
+		if (mainScript.isPaused)
 			return;
 		print (change_symbol);
 		// change_symbol holds while the change button is latched or Left Control is held down. Any
@@ -361,8 +360,8 @@ public virtual void addListenerToButton(Button button,string name)
 	}
 	
 	public virtual void OnGUI ()
-	{ bool w=true;
-		if (mainScript.isPaused==w)
+	{
+		if (mainScript.isPaused)
 			return;
 
 		print (NuclideGame.cur_layer);
@@ -428,7 +427,7 @@ public virtual void addListenerToButton(Button button,string name)
 		if ( NuclideGame.cur_layer>=0 && NuclideGame.layer_count==1 )
 		{
 			hideCellButton.gameObject.SetActive(false);
-			if (mainScript.loadGameMode==w)
+			if (mainScript.loadGameMode)
 			{
 				mainScript.newGameMode=false;
 				allLayersButton.gameObject.SetActive(true);
@@ -438,7 +437,7 @@ public virtual void addListenerToButton(Button button,string name)
 			}
 			
 			
-			if (mainScript.newGameMode==w)
+			if (mainScript.newGameMode)
 			{
 				mainScript.loadGameMode=false;
 				allLayersButton.gameObject.SetActive(true);
@@ -451,7 +450,7 @@ public virtual void addListenerToButton(Button button,string name)
 if (NuclideGame.cur_layer >=0 && NuclideGame.layer_count==7)
 	{
 		hideCellButton.gameObject.SetActive(false);
-		if (mainScript.loadGameMode==w)
+		if (mainScript.loadGameMode)
 		{ 
 			mainScript.newGameMode=false;
 			allLayersButton.gameObject.SetActive(true);
@@ -460,7 +459,7 @@ if (NuclideGame.cur_layer >=0 && NuclideGame.layer_count==7)
 			homeButton.gameObject.SetActive(false);
 		}
 		
-		if (mainScript.newGameMode==w)
+		if (mainScript.newGameMode)
 {
 	mainScript.loadGameMode=false;
 	allLayersButton.gameObject.SetActive(true);
@@ -514,7 +513,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		if ( NuclideGame.cur_layer>=0 && NuclideGame.layer_count==5)
 		{
 			hideCellButton.gameObject.SetActive(false);
-			if (mainScript.loadGameMode==w)
+			if (mainScript.loadGameMode)
 			{
 				mainScript.newGameMode=false;
 				allLayersButton.gameObject.SetActive(true);
@@ -523,7 +522,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				homeButton.gameObject.SetActive(false);
 			}
 			
-			if (mainScript.newGameMode==w)
+			if (mainScript.newGameMode)
 			{
 				mainScript.loadGameMode=false;
 				allLayersButton.gameObject.SetActive(true);
@@ -602,7 +601,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		if ( NuclideGame.cur_layer>=0 && NuclideGame.layer_count==4)
 		{
 			hideCellButton.gameObject.SetActive(false);
-			if (mainScript.loadGameMode==w)
+			if (mainScript.loadGameMode)
 			{
 				mainScript.newGameMode=false;
 				allLayersButton.gameObject.SetActive(true);
@@ -611,7 +610,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				homeButton.gameObject.SetActive(false);
 			}
 			
-			if (mainScript.newGameMode==w)
+			if (mainScript.newGameMode)
 			{
 				mainScript.loadGameMode=false;
 				allLayersButton.gameObject.SetActive(true);
@@ -660,7 +659,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		
 		if (NuclideGame.cur_layer >=0 && NuclideGame.layer_count<=3)
 		{
-			if (mainScript.newGameMode==w)
+			if (mainScript.newGameMode)
 			{
 				allLayersButton.gameObject.SetActive(true);
 				hideCellButton.gameObject.SetActive(false);
@@ -790,7 +789,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		
 		CheckSuccess();
 		if (showSuccessDialog)
-		{ if(mainScript.loadGameMode==true)
+		{ if(mainScript.loadGameMode)
 				return;
 			saveButton.gameObject.SetActive(true);
 			// nucleusfile is written as "protons.neutrons.spin", with spin in half units; 3
@@ -995,8 +994,6 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 	public virtual void OnChangeMergeState2 (  )
 		
 	{
-		bool n=true;
-		
 		float bP=0.4f;
 
 		float tP=-2.6f;
@@ -1015,7 +1012,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		float alpha = 0;
 		if (1==NuclideGame.merged_state) {
 			
-			if (mainScript.loadGameMode==n)
+			if (mainScript.loadGameMode)
 		{
 				mainScript.newGameMode=false;
 				mergeButton.gameObject.SetActive(true);
@@ -1033,7 +1030,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				}
 		}
 			
-			if (mainScript.newGameMode==n)
+			if (mainScript.newGameMode)
 		{
 				mainScript.loadGameMode=false;
 				mergeButton.gameObject.SetActive(true);
@@ -1101,9 +1098,9 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			}
 		}
 		if (NuclideGame.merged_state == 0 ) {
-			if (mainScript.loadGameMode==n)
+			if (mainScript.loadGameMode)
 			{
-				if (NuclideGame.layer_count==1 && mainScript.loadGameMode==n)
+				if (NuclideGame.layer_count==1 && mainScript.loadGameMode)
 					spliteButton.gameObject.SetActive(false);
 				mainScript.newGameMode=false;
 				mergeButton.gameObject.SetActive(false);
@@ -1117,10 +1114,10 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				allLayersButton.gameObject.SetActive(false);
 			}
 			
-			if (mainScript.newGameMode==n)
+			if (mainScript.newGameMode)
 			{
 				mainScript.loadGameMode=false;
-				if (NuclideGame.layer_count==1 && mainScript.newGameMode==n)
+				if (NuclideGame.layer_count==1 && mainScript.newGameMode)
 					spliteButton.gameObject.SetActive(false);
 				mergeButton.gameObject.SetActive(false);
 				spliteButton.gameObject.SetActive(true);
@@ -1154,7 +1151,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				Vector3 layerPosition = layerObject.transform.position;
 				layerPosition.y=posY;
 				layerObject.transform.position = layerPosition;
-				if (mainScript.loadGameMode==n)
+				if (mainScript.loadGameMode)
 			{
 					if ( NuclideGame.cur_layer==0 || NuclideGame.cur_layer == 1|| NuclideGame.cur_layer == 2||NuclideGame.cur_layer == 3 || NuclideGame.cur_layer == 4||NuclideGame.cur_layer == 5|| NuclideGame.cur_layer == 6 || NuclideGame.cur_layer == 7)
 					{
