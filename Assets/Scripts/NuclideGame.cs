@@ -114,7 +114,7 @@ public class NuclideGame : MonoBehaviour {
 	public static int matrix_data_index = 0;
 	public static int game_mode = 0;
 
-	public static string matrix_data2 = "";
+	public static string matrix_data = "";
 	public static int  number = 0;
 	public static int  valInt = 0;
 	public static string readFileTest = "";
@@ -223,13 +223,11 @@ public class NuclideGame : MonoBehaviour {
 	
 	public void BackButtonPressed()
 	{
-		int saveState = PlayerPrefs.GetInt("SaveState");
 		if(PlayerPrefs.HasKey("LastSelected"))
 			chosenElement = PlayerPrefs.GetInt("LastSelected");
 		print(PlayerPrefs.GetInt("LastSelected"));
 		// GetInt returns 0 when the key is missing, so this falls back to the first element.
 		nuclearID = elementArray[PlayerPrefs.GetInt("LastSelected")];
-		string properString = PlayerPrefs.GetString (nuclearID);
 		sceneState = 120;
 		menuCanvas.SetActive(false);
 		gameCanvas.SetActive(true);
@@ -252,8 +250,6 @@ public class NuclideGame : MonoBehaviour {
 		if(isPaused && !isCounting)
 			return;
 
-		int timerRounded = (int)timer;
-		
 		// Only newGame sets isDone, so a loaded game leaves the timer text unchanged, and loadGame
 		// hides it.
 		if(isDone)
@@ -344,7 +340,7 @@ public class NuclideGame : MonoBehaviour {
 				// The text needs at least three lines: the nuclide id "proton.neutron.spin", the
 				// size "layersxwidthxheight", and the comma-separated cell codes. Fewer lines or
 				// parts throw here or below.
-				string[] lines = readFileTest.Split("\n"[0]); //split into lines
+				string[] lines = readFileTest.Split('\n'); //split into lines
 				// Cell codes are single digits 0 to 4, so replacing 1 to 4 with 0 empties every
 				// cell while keeping the entry count that loadGame checks.
 				if(newgame == 1)
@@ -367,25 +363,25 @@ public class NuclideGame : MonoBehaviour {
 						lines[2] = lines[2].Replace("4","0");
 					}
 				}
-				matrix_data2 = lines[2]; //matrix data string on line 3
+				matrix_data = lines[2]; //matrix data string on line 3
 				selected_nuclide_id = lines[0];
 				selected_size = lines[1];
 
 				// Splitting on '.' keeps negative spins intact, e.g. "3.4.-3" gives "3", "4" and
 				// "-3".
-				string[] temp7 = selected_nuclide_id.Split("."[0]);
+				string[] id_parts = selected_nuclide_id.Split('.');
 				
-				selected_proton= temp7[0];
-				selected_neutron = temp7[1];
-				selected_spin = temp7[2];
+				selected_proton= id_parts[0];
+				selected_neutron = id_parts[1];
+				selected_spin = id_parts[2];
 				
 
 				
-				string[] temp8 = selected_size.Split("x"[0]);
-				layer_count= int.Parse(temp8[0]);
+				string[] size_parts = selected_size.Split('x');
+				layer_count= int.Parse(size_parts[0]);
 
-				width= int.Parse(temp8[1]);
-				height= int.Parse(temp8[2]);
+				width= int.Parse(size_parts[1]);
+				height= int.Parse(size_parts[2]);
 				
 				// Load game or start new game; the mode of an earlier game is cleared first
 				loadGameMode = newGameMode = false;
@@ -429,7 +425,7 @@ public class NuclideGame : MonoBehaviour {
 	public void moveOffset(int direction)
 	{
 		// Moves 5 units per second in the sign of direction.
-		offsetPlm += (float) direction * 5 * Time.deltaTime;
+		offsetPlm += direction * 5 * Time.deltaTime;
 	}
 	
 	public void backToMain()
@@ -478,8 +474,7 @@ public class NuclideGame : MonoBehaviour {
 			
 			for(var w_n = 0; w_n < width; ++w_n) {
 				for(var h_n = 0; h_n < height; ++h_n) {
-					GameObject cur_cube = null;
-					cur_cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
+					GameObject cur_cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
 					cur_cube.renderer.material = v;
 					cur_cube.transform.localScale=new Vector3(cell_size, cell_size, cell_size);
 					// Unity throws when a tag not defined in the Tag Manager is assigned, so the
@@ -512,12 +507,11 @@ public class NuclideGame : MonoBehaviour {
 	
 	public String readFile () {
 		
-		var temp10 = "Standard"; 
 		
 
 		// Loads Resources/Nucleus/Standard/<nuclearID>, e.g. "Nucleus/Standard/6.6.0". With no
 		// such TextAsset, fileText is null and the next line throws.
-		TextAsset fileText = Resources.Load("Nucleus/"+temp10+"/"+nuclearID+"") as TextAsset;
+		TextAsset fileText = Resources.Load("Nucleus/Standard/"+nuclearID) as TextAsset;
 		var str = fileText.text;
 		print("Newgame: "+newgame);
 		
@@ -550,17 +544,16 @@ public class NuclideGame : MonoBehaviour {
 	public void loadGame() {
 		scoreText.gameObject.SetActive(false);
 		timerText.gameObject.SetActive(false);
-		string matrix_data_str = matrix_data2;
-		int temp;
+		string matrix_data_str = matrix_data;
 		if(matrix_data_str != "") {
-			var temp2 = matrix_data_str.Split(","[0]);
+			var cells = matrix_data_str.Split(',');
 			// The matrix must have exactly layer_count*width*height entries. Otherwise this
 			// returns before sceneState becomes 1, and the existing cubes and cube_data are kept.
 			// An empty matrix string skips parsing and rebuilds from the current cube_data.
-			if(temp2.Length == layer_count*width*height) {
+			if(cells.Length == layer_count*width*height) {
 				cube_data.Clear();
-				for (temp = 0; temp < layer_count*width*height; temp++) {
-					cube_data.Add(  int.Parse(temp2[temp]) );
+				for (int i = 0; i < layer_count*width*height; i++) {
+					cube_data.Add(  int.Parse(cells[i]) );
 					
 				}
 			} else {
@@ -600,16 +593,16 @@ public class NuclideGame : MonoBehaviour {
 		var spin_offset = 0;
 		
 		
-		for (temp = 0; temp < layer_count; ++temp) {
+		for (int i = 0; i < layer_count; ++i) {
 			var layer = new GameObject();
-			layer.name = "layer_" + temp;
+			layer.name = "layer_" + i;
 			layer.transform.parent = cubeRoot.transform;
 			Vector3 layerPos = layer.transform.position;
 		 	// Layers are spread apart by dist and the stack is centred on its middle. Example: a
 		 	// 7x7 grid with 5 layers and merged_state 1 gives dist 2.1 and layer_dist 10.5, so
 		 	// layer 0 sits at -3.75 and layer 4 at 8.65. With merged_state 0, layer i sits at i +
 		 	// 1.5.
-		 	layerPos.y = temp * (cell_size + dist) - layer_dist / 2 + cube_offset;
+		 	layerPos.y = i * (cell_size + dist) - layer_dist / 2 + cube_offset;
 			layerPos.x = cell_size / 2f;
 			layerPos.z = cell_size / 2f;
 			layer.transform.position = layerPos;
@@ -624,25 +617,25 @@ public class NuclideGame : MonoBehaviour {
 					// 3 and 4 for the proton_plus and proton_minus templates. Any other code
 					// leaves the cell with no object. The index is layer*width*height + w_n*height
 					// + h_n, so with 7x7, layer 2, w_n 3 and h_n 4 it is 98+21+4 = 123.
-					if(object.Equals(cube_data[temp * width*height + w_n * height + h_n], 1)) {
+					if(object.Equals(cube_data[i * width*height + w_n * height + h_n], 1)) {
 						// Find returns only active objects, so the four templates must be active
 						// in the scene. Instantiate of null throws.
 						cur_cube = GameObject.Instantiate(GameObject.Find ("neutrion_plus")) as GameObject;
 						nuc_count++;
 						spin_offset++;
-					} else if(object.Equals(cube_data[temp * width*height + w_n * height + h_n], 2)) {
+					} else if(object.Equals(cube_data[i * width*height + w_n * height + h_n], 2)) {
 						cur_cube = GameObject.Instantiate(GameObject.Find ("neutrion_minus")) as GameObject;
 						nuc_count++;
 						spin_offset--;
-					} else if(object.Equals(cube_data[temp * width*height + w_n * height + h_n], 3)) {
+					} else if(object.Equals(cube_data[i * width*height + w_n * height + h_n], 3)) {
 						cur_cube = GameObject.Instantiate(GameObject.Find ("proton_plus")) as GameObject;
 						prot_count++;
 						spin_offset++;
-					} else if(object.Equals(cube_data[temp * width*height + w_n * height + h_n], 4)) {
+					} else if(object.Equals(cube_data[i * width*height + w_n * height + h_n], 4)) {
 						cur_cube = GameObject.Instantiate(GameObject.Find ("proton_minus")) as GameObject;
 						prot_count++;
 						spin_offset--;
-					} else if(object.Equals(cube_data[temp * width*height + w_n * height + h_n], 0)) {
+					} else if(object.Equals(cube_data[i * width*height + w_n * height + h_n], 0)) {
 					    cur_cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
 						cur_cube.renderer.material = v;
 						cur_cube.transform.localScale=new Vector3(cell_size, cell_size, cell_size);
@@ -650,7 +643,7 @@ public class NuclideGame : MonoBehaviour {
 						cur_cube = null;
 					
 					if(cur_cube) {
-						cur_cube.tag = ""+ cube_data[temp * width*height + w_n * height + h_n];
+						cur_cube.tag = ""+ cube_data[i * width*height + w_n * height + h_n];
 						cur_cube.name = "vcube_" + w_n + "_"+ h_n;
 						cur_cube.transform.parent = layer.transform;
 						Vector3 cubePos = cur_cube.transform.localPosition;
@@ -685,8 +678,8 @@ public class NuclideGame : MonoBehaviour {
 	
 	public String cubeDataString () {
 		cubeDataStr = "";
-		for(var temp = 0; temp < cube_data.Count; temp++) {
-			cubeDataStr = cubeDataStr + cube_data[temp] + ",";
+		for(var i = 0; i < cube_data.Count; i++) {
+			cubeDataStr = cubeDataStr + cube_data[i] + ",";
 	        
 		}
 		// Drops the trailing comma. This needs at least one cell, because on an empty cube_data
@@ -705,8 +698,6 @@ public class NuclideGame : MonoBehaviour {
         if(hide_grid)
             return;
             
-        Camera cur_camera = camera;
-        float clp = cur_camera.nearClipPlane + 0.01f;
         
 
         lineMaterial.SetPass (0);
