@@ -77,8 +77,8 @@ public class nuclear_cube : MonoBehaviour
 	public bool holdtrue=true;
 	public bool change_symbol = false;
 	public bool button_change = false;
-	int choosenPRO;
-	public float ortoPlm=5.5f;
+	int chosenKind;
+	public float orthographicUnit=5.5f;
 
 	// Use this for initialization
 
@@ -114,9 +114,9 @@ public class nuclear_cube : MonoBehaviour
 		neutronText=GameObject.Find("Neutron").GetComponent("Text") as Text;
 		spinText=GameObject.Find("Spin").GetComponent("Text") as Text;
 		configurationText=GameObject.Find("Configuration").GetComponent("Text") as Text;
-		successBuiltText=GameObject.Find("Success") as GameObject;
+		successBuiltText=GameObject.Find("Success");
 		successBuiltText.SetActive(false);
-		canvas_buttons=GameObject.Find("Buttons") as GameObject;
+		canvas_buttons=GameObject.Find("Buttons");
 
 		c_targetText=GameObject.Find("C_Target").GetComponent("Text") as Text;
 		c_protonText=GameObject.Find("C_Proton").GetComponent("Text") as Text;
@@ -138,41 +138,41 @@ public class nuclear_cube : MonoBehaviour
 		target_proton_count=int.Parse(NuclideGame.selected_proton);
 		target_neutron_count=int.Parse(NuclideGame.selected_neutron);
 		target_spin=int.Parse(NuclideGame.selected_spin);
-		AudioSource ass=this.gameObject.GetComponent("AudioSource") as AudioSource;
+		AudioSource audioSource=this.gameObject.GetComponent("AudioSource") as AudioSource;
 		// A panLevel of 0 plays this source as 2D sound, so volume does not change as the cube
 		// moves or rotates.
-		ass.panLevel=0;
+		audioSource.panLevel=0;
 		
 		// The placement buttons are wired by child name under "Buttons". Any button whose name is
 		// not listed here receives no handler.
 		foreach (Transform button_child in canvas_buttons.transform)
 		{
-		Button button2 = button_child.gameObject.GetComponent("Button") as Button;
+		Button button = button_child.gameObject.GetComponent("Button") as Button;
 			if (button_child.name=="neutron+")
-			{  button2.onClick.AddListener(() => neutron_1());
+			{  button.onClick.AddListener(() => neutron_plus());
 				emptyState=false;
 			}
 			else if (button_child.name=="neutron-")
-			{button2.onClick.AddListener(() => neutron_2());
+			{button.onClick.AddListener(() => neutron_minus());
 				emptyState=false;
 			}
 			else if (button_child.name=="proton+")
-			{button2.onClick.AddListener(() => proton_1());
+			{button.onClick.AddListener(() => proton_plus());
 				emptyState=false;
 			}
 			else if (button_child.name=="proton-")
-			{button2.onClick.AddListener(() => proton_2());
+			{button.onClick.AddListener(() => proton_minus());
 				emptyState=false;
 			}
 			else if (button_child.name=="change_symbol")
-			{button2.onClick.AddListener(() => change());
+			{button.onClick.AddListener(() => change());
 				emptyState=false;
 			}
 			else if (button_child.name=="empty")
-			{button2.onClick.AddListener(() => empty());
+			{button.onClick.AddListener(() => empty());
 			}
 		}
-		OnChangeMergeState2();
+		OnChangeMergeState();
 	}
 public virtual void addListenerToButton(Button button,string name)
 	{
@@ -226,7 +226,7 @@ public virtual void addListenerToButton(Button button,string name)
 	        	Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			
 		        if (Physics.Raycast(ray, out hit, 100))
-				AllocateCubePRO(choosenPRO);		
+				AllocateCubePRO(chosenKind);		
 		}	
 	}
 	
@@ -689,8 +689,8 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		// myArray holds one entry per proton number, so Z is read from index Z-1 and needs
 		// target_proton_count of at least 1. Each entry is split on '.', and fields 1 and 2 are
 		// used, so every entry needs at least three fields.
-		string[] proton_list = NuclideGame.myArray[target_proton_count-1].Split(new char[] {'.'});
-		targetText.text="Target: " + proton_list[1];
+		string[] element_info = NuclideGame.myArray[target_proton_count-1].Split('.');
+		targetText.text="Target: " + element_info[1];
 		protonText.text="Proton: " + target_proton_count;
 		neutronText.text="Neutron: " + target_neutron_count;
 		// target_spin and spin are both stored as twice the physical spin. An even value is halved
@@ -699,7 +699,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			spinText.text="Spin: " + target_spin/2;
 		else
 			spinText.text="Spin: " + target_spin + "/2";
-		configurationText.text = "Proton Configuration:\n" + proton_list[2];
+		configurationText.text = "Proton Configuration:\n" + element_info[2];
 		
 		CheckSuccess();
 		if (showSuccessDialog)
@@ -710,8 +710,8 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 		// Guarded because an empty grid would otherwise index myArray at -1.
 		if (proton_count>0)
 		{
-			string[] c_proton_list = NuclideGame.myArray[proton_count-1].Split(new char[] {'.'});
-			c_targetText.text = "Current: " + c_proton_list[1];
+			string[] c_element_info = NuclideGame.myArray[proton_count-1].Split('.');
+			c_targetText.text = "Current: " + c_element_info[1];
 		}
 		c_protonText.text = "Proton: " + proton_count;
 		c_neutronText.text = "Neutron: " + neutron_count;
@@ -839,10 +839,9 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			
 			NuclideGame.nucleusfile=proton_count.ToString()+"."+neutron_count.ToString()+"."+spin.ToString();
 			NuclideGame.sceneState=777;
-			string newSave=null;
 			// The stored record has three lines: nuclearID, selected_size and the cube data
 			// string. It is stored under the nuclearID key, and only when newgame is non-zero.
-			newSave = NuclideGame.nuclearID + "\n" + NuclideGame.selected_size + "\n" +newDetected;
+			string newSave = NuclideGame.nuclearID + "\n" + NuclideGame.selected_size + "\n" +newDetected;
 			if (NuclideGame.newgame!=0){
 				print ("Setting: "+ NuclideGame.nuclearID + " string: "+newSave);
 				PlayerPrefs.SetString(NuclideGame.nuclearID , newSave);
@@ -908,7 +907,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 					NuclideGame.hide_grid = true;
 				}
 				
-				OnChangeMergeState2();
+				OnChangeMergeState();
 				
 				}
 				break;
@@ -924,7 +923,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 					NuclideGame.merged_state%=2;
 					NuclideGame.hide_grid = true;
 					
-					OnChangeMergeState2();
+					OnChangeMergeState();
 					
 					if (sound_arrow)
 						audio.PlayOneShot(sound_arrow,1/NuclideGame.volume_music*NuclideGame.volume_sound);
@@ -935,7 +934,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 					NuclideGame.merged_state=1;
 					NuclideGame.hide_grid = true;
 					
-					OnChangeMergeState2();
+					OnChangeMergeState();
 				}
 				}
 				break;
@@ -960,7 +959,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			button_child.gameObject.active = false;
 		}
 		// This runs only when a layer is open. It restacks the layers one cell apart and
-		// re-enables every renderer, including hidden empty cells, before OnChangeMergeState2
+		// re-enables every renderer, including hidden empty cells, before OnChangeMergeState
 		// applies the merge-state spacing.
 		if (NuclideGame.cur_layer >= 0) {
 			NuclideGame.cur_layer = -1;
@@ -979,7 +978,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			}
 			NuclideGame.hide_grid = true;
 			
-			OnChangeMergeState2();
+			OnChangeMergeState();
 			mainScript.SetDefaultCameraPosition();
 			
 			
@@ -991,7 +990,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 	/// Positions the layers and sets the camera size and button visibility for the current
 	/// merged_state, layer_count and game mode.
 	/// </summary>
-	public virtual void OnChangeMergeState2 (  )
+	public virtual void OnChangeMergeState (  )
 		
 	{
 		float bP=0.4f;
@@ -1054,7 +1053,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				// The (int) casts truncate toward zero: 0.4 becomes 0, -2.6 becomes -2 and -2.0
 				// becomes -2.
 				positiony=(int)bP;
-				Camera.main.orthographicSize=0.2f*ortoPlm+NuclideGame.merged_state*ortoPlm*0.45f;
+				Camera.main.orthographicSize=0.2f*orthographicUnit+NuclideGame.merged_state*orthographicUnit*0.45f;
 				spliteButton.gameObject.SetActive(false);
 				mergeButton.gameObject.SetActive(false);
 				spliteButton.interactable=false;
@@ -1064,8 +1063,8 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			{
 				alpha=1.8f;
 				positiony = 2;
-				// With ortoPlm 5.5 this gives 0.65*5.5 + 1*5.5*0.45 = 3.575 + 2.475 = 6.05.
-				Camera.main.orthographicSize=0.65f*ortoPlm+NuclideGame.merged_state*ortoPlm*0.45f;
+				// With orthographicUnit 5.5 this gives 0.65*5.5 + 1*5.5*0.45 = 3.575 + 2.475 = 6.05.
+				Camera.main.orthographicSize=0.65f*orthographicUnit+NuclideGame.merged_state*orthographicUnit*0.45f;
 				
 				spliteButton.interactable=true;
 			}
@@ -1073,7 +1072,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			{ 
 				alpha=2.5f;
 				positiony = 1;
-				Camera.main.orthographicSize=1.15f*ortoPlm+NuclideGame.merged_state*ortoPlm*0.45f;
+				Camera.main.orthographicSize=1.15f*orthographicUnit+NuclideGame.merged_state*orthographicUnit*0.45f;
 				
 				spliteButton.interactable=true;
 				
@@ -1084,7 +1083,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				
 				alpha=0.58f*maxCount;
 				positiony = (int)tP;
-				Camera.main.orthographicSize=2.65f*ortoPlm+NuclideGame.merged_state*ortoPlm*0.45f;
+				Camera.main.orthographicSize=2.65f*orthographicUnit+NuclideGame.merged_state*orthographicUnit*0.45f;
 				spliteButton.interactable=true;
 				
 			}
@@ -1094,7 +1093,7 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 			{
 				alpha=3.5f;
 				positiony = 2;
-				Camera.main.orthographicSize=1.55f*ortoPlm+NuclideGame.merged_state*ortoPlm*0.45f;
+				Camera.main.orthographicSize=1.55f*orthographicUnit+NuclideGame.merged_state*orthographicUnit*0.45f;
 			}
 		}
 		if (NuclideGame.merged_state == 0 ) {
@@ -1130,21 +1129,20 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 				allLayersButton.gameObject.SetActive(false);
 			}
 			positiony = (int)uaP;
-			// With ortoPlm 5.5 the split view uses 1.05*5.5*1.1 = 6.3525.
-			Camera.main.orthographicSize=1.05f*ortoPlm*1.1f;
+			// With orthographicUnit 5.5 the split view uses 1.05*5.5*1.1 = 6.3525.
+			Camera.main.orthographicSize=1.05f*orthographicUnit*1.1f;
 			
 		}
 		
-		float diff = alpha*ortoPlm;
+		float diff = alpha*orthographicUnit;
 		for (int i=0; i<NuclideGame.layer_count; i++)
 		{
-			string s = "layer_"+i;
-			GameObject layerObject = GameObject.Find(s);			
+			GameObject layerObject = GameObject.Find("layer_"+i);			
 			
 			if (layerObject)
 			{
 				
-				// posY = i*(cell_size+alpha) - alpha*ortoPlm/2 + cube_offset + positiony. With
+				// posY = i*(cell_size+alpha) - alpha*orthographicUnit/2 + cube_offset + positiony. With
 				// cell_size 1, cube_offset 0, 4 layers, alpha 1.8 and positiony 2, layer 0 sits at
 				// -4.95 + 2 = -2.95 and layer 1 at 2.8 - 4.95 + 2 = -0.15.
 				float posY = i*(NuclideGame.cell_size+alpha)-diff/2+NuclideGame.cube_offset+positiony;
@@ -1299,24 +1297,24 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 	/// The brush codes match the cube_data kinds: 1 and 2 are neutrons, 3 and 4 are protons, 0 is
 	/// empty and -1 means change mode.
 	/// </summary>
-	public virtual void neutron_1(){
-		choosenPRO = 1;
+	public virtual void neutron_plus(){
+		chosenKind = 1;
 		button_change = false;
 	}
-	public virtual void neutron_2(){
-		choosenPRO = 2;
+	public virtual void neutron_minus(){
+		chosenKind = 2;
 		button_change = false;
 	}
-	public virtual void proton_1(){
-		choosenPRO = 3;
+	public virtual void proton_plus(){
+		chosenKind = 3;
 		button_change = false;
 	}
-	public virtual void proton_2(){
-		choosenPRO = 4;
+	public virtual void proton_minus(){
+		chosenKind = 4;
 		button_change = false;
 	}
 	public virtual void empty(){
-		choosenPRO = 0;
+		chosenKind = 0;
 		button_change = false;
 	}
 	/// <summary>
@@ -1324,6 +1322,6 @@ mainScript.currentLayerText.gameObject.SetActive(true);
 	/// </summary>
 	public virtual void change(){
 		button_change = true;
-		choosenPRO = -1;
+		chosenKind = -1;
 	}
 }
